@@ -37,8 +37,8 @@ namespace OpenPowerPoint
         }
 
         /// <summary>
-        /// Stream overload: reads document properties as well but leaves Filename empty, so the
-        /// parameterless Save throws until a path is given.
+        /// Stream overload: reads document properties as well, when the file has both property
+        /// parts, but leaves Filename empty, so the parameterless Save throws until a path is given.
         /// </summary>
         public static Presentation LoadPresentation(Stream file)
         {
@@ -50,7 +50,8 @@ namespace OpenPowerPoint
 
                 // Runs while the document is still open, because the parts are unreadable once it
                 // is disposed.
-                p.FileProperties = Properties.Load(document.CoreFilePropertiesPart, document.ExtendedFilePropertiesPart.Properties);
+                if (document.CoreFilePropertiesPart != null && document.ExtendedFilePropertiesPart != null)
+                    p.FileProperties = Properties.Load(document.CoreFilePropertiesPart, document.ExtendedFilePropertiesPart.Properties);
             }
 
             return p;
@@ -74,8 +75,8 @@ namespace OpenPowerPoint
                 }
 
                 // A missing extension list or a missing sections extension makes First throw
-                // ArgumentNullException or InvalidOperationException. Only the first is caught
-                // here.
+                // ArgumentNullException or InvalidOperationException; both fall back to a single
+                // "default" group.
                 try
                 {
                     SectionList sectionsList =
@@ -95,7 +96,7 @@ namespace OpenPowerPoint
                         presentation.Groups.Add(Slides.SlideGroup.Load("default", presentationPart.SlideParts));
                     }
                 }
-                catch (ArgumentNullException)
+                catch (Exception e) when (e is ArgumentNullException || e is InvalidOperationException)
                 {
                     presentation.Groups.Add(Slides.SlideGroup.Load("default", presentationPart.SlideParts));
                 }
@@ -152,12 +153,11 @@ namespace OpenPowerPoint
         }
 
         /// <summary>
-        /// Requires an absolute, well-formed URI. A plain relative path, or the empty default,
-        /// throws IOException.
+        /// Requires a rooted path. A plain relative path, or the empty default, throws IOException.
         /// </summary>
         public void Save()
         {
-            if (Filename != "" && Uri.IsWellFormedUriString(Filename, UriKind.Absolute))
+            if (Path.IsPathRooted(Filename))
                 Save(Filename);
             else
                 throw new IOException("No filename specified");
@@ -177,6 +177,7 @@ namespace OpenPowerPoint
             {
                 PresentationPart presentation = doc.AddPresentationPart();
                 presentation.Presentation = new DocumentFormat.OpenXml.Presentation.Presentation();
+                presentation.Presentation.SlideIdList = new SlideIdList();
 
                 PresentationExtensionList presExtList = new PresentationExtensionList();
                 PresentationExtension presExt = new PresentationExtension() { Uri = NamespaceUris.pres_groups };
@@ -188,33 +189,34 @@ namespace OpenPowerPoint
                 presentation.Presentation.AddNamespaceDeclaration("p", "http://schemas.openxmlformats.org/presentationml/2006/main");
 
                 // Save thumbnail
-                ThumbnailPart thumbnailPart = doc.AddNewPart<ThumbnailPart>("image/" + ThumbnailType.ToString().ToLower(), RelationResolver.GetNextRelationId());
-
-                Stream stream = new MemoryStream();
-                BitmapEncoder encoder;
-                switch (ThumbnailType)
+                if (Thumbnail != null)
                 {
-                    case ImageType.Tiff:
-                        encoder = new TiffBitmapEncoder();
-                        break;
-                    case ImageType.Png:
-                        encoder = new PngBitmapEncoder();
-                        break;
-                    case ImageType.Bmp:
-                        encoder = new BmpBitmapEncoder();
-                        break;
-                    // Jpeg and any unrecognised value are encoded as JPEG.
-                    default:
-                        encoder = new JpegBitmapEncoder();
-                        break;
-                }
-                // BitmapFrame.Create is called on Thumbnail directly, so saving needs a thumbnail
-                // to be set.
-                encoder.Frames.Add(BitmapFrame.Create(Thumbnail));
-                encoder.Save(stream);
+                    ThumbnailPart thumbnailPart = doc.AddNewPart<ThumbnailPart>("image/" + ThumbnailType.ToString().ToLower(), RelationResolver.GetNextRelationId());
 
-                stream.Seek(0, SeekOrigin.Begin);
-                thumbnailPart.FeedData(stream);
+                    Stream stream = new MemoryStream();
+                    BitmapEncoder encoder;
+                    switch (ThumbnailType)
+                    {
+                        case ImageType.Tiff:
+                            encoder = new TiffBitmapEncoder();
+                            break;
+                        case ImageType.Png:
+                            encoder = new PngBitmapEncoder();
+                            break;
+                        case ImageType.Bmp:
+                            encoder = new BmpBitmapEncoder();
+                            break;
+                        // Jpeg and any unrecognised value are encoded as JPEG.
+                        default:
+                            encoder = new JpegBitmapEncoder();
+                            break;
+                    }
+                    encoder.Frames.Add(BitmapFrame.Create(Thumbnail));
+                    encoder.Save(stream);
+
+                    stream.Seek(0, SeekOrigin.Begin);
+                    thumbnailPart.FeedData(stream);
+                }
 
                 // Resets numbering again after the thumbnail so the masters and slides get their
                 // own sequence.
@@ -271,15 +273,15 @@ namespace OpenPowerPoint
         {
             Presentation,
 
-            Slideshow,
-
             Template,
+
+            Slideshow,
 
             MacroPresentation,
 
-            MacroSlideshow,
-
             MacroTemplate,
+
+            MacroSlideshow,
 
             AddIn
         }

@@ -30,17 +30,19 @@ namespace OpenPowerPoint.Slides
 
 
         /// <summary>
-        /// Creates the slide part under the next relation ID and returns a section entry that takes
-        /// a separate slide ID.
+        /// Creates the slide part under the next relation ID, lists it in the presentation's slide
+        /// id list under the next slide ID and returns a section entry with that same slide ID.
         /// </summary>
         public SectionSlideIdListEntry Save(ref PresentationPart presentation)
         {
             string id = RelationResolver.GetNextRelationId();
+            uint slideId = RelationResolver.GetNextSlideId();
 
             SlidePart p = presentation.AddNewPart<SlidePart>(id);
-            p.Slide = new DocumentFormat.OpenXml.Presentation.Slide() { Show = Hidden };
+            p.Slide = new DocumentFormat.OpenXml.Presentation.Slide() { Show = !Hidden };
+            presentation.Presentation.SlideIdList.Append(new SlideId() { Id = slideId, RelationshipId = id });
 
-            return new SectionSlideIdListEntry() { Id = RelationResolver.GetNextSlideId() };
+            return new SectionSlideIdListEntry() { Id = slideId };
         }
 
 

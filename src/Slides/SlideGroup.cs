@@ -69,33 +69,22 @@ namespace OpenPowerPoint.Slides
         }
 
         /// <summary>
-        /// Only groups not named "default" write a Section entry, with a fresh Guid on every save.
-        /// Slides in the default group are saved without one.
+        /// Every group, the default group too, writes a Section entry, with a fresh Guid on every
+        /// save.
         /// </summary>
         public void Save(ref PresentationPart presentation, ref SectionList sections)
         {
-            if (Name != "default")
+            var section = new Section();
+            section.Name = Name;
+            section.Id = Guid.NewGuid().ToString();
+            var slideIdList = new SectionSlideIdList();
+            section.SectionSlideIdList = slideIdList;
+            foreach(var element in Slides)
             {
-                var section = new Section();
-                section.Name = Name;
-                section.Id = Guid.NewGuid().ToString();
-                var slideIdList = new SectionSlideIdList();
-                section.SectionSlideIdList = slideIdList;
-                foreach(var element in Slides)
-                {
-                    section.SectionSlideIdList.Append(element.Save(ref presentation));
-                }
-
-                sections.Append(section);
-            }else
-            {
-
-                foreach(var child in Slides)
-                {
-                    
-                    child.Save(ref presentation);
-                }
+                section.SectionSlideIdList.Append(element.Save(ref presentation));
             }
+
+            sections.Append(section);
         }
 
         /// <summary>
