@@ -655,7 +655,7 @@ namespace OpenPowerPoint
         /// <summary>
         /// Keeps at least one master. "clear" is turned into removing every master except the
         /// first. "remove" on the last master throws. Slides still using a removed master are moved
-        /// to the first master and its first layout.
+        /// to the first master that stays and its first layout.
         /// </summary>
         private void OnSlideMasterPropertyChanged(object sender, Collection.NotifyableList<Collection.INotify>.SProperty property)
         {
@@ -686,7 +686,7 @@ namespace OpenPowerPoint
                                 if (slidesToCheck.Contains(s.SlideMaster))
                                 {
                                     // Assumes every master has at least one layout.
-                                    s.SlideMaster = SlideMasters[0];
+                                    s.SlideMaster = SlideMasters.First(x => !slidesToCheck.Contains(x));
                                     s.SlideLayout = s.SlideMaster.Layouts[0];
                                 }
                             }

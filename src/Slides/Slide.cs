@@ -100,8 +100,8 @@ namespace OpenPowerPoint.Slides
         }
 
         /// <summary>
-        /// Guards against re-entry: writing Hidden below raises the property callback again, and
-        /// the flag stops it from looping.
+        /// Guards against re-entry: writing Hidden, SlideMaster or SlideLayout below raises the
+        /// property callback again, and the flag stops it from looping.
         /// </summary>
         private bool _avoidPropertyChanged = false;
         private void OnPropertyChanged(object sender, Collection.NotifyableList<Collection.INotify>.SProperty property)
@@ -115,6 +115,12 @@ namespace OpenPowerPoint.Slides
                 {
                     case "Hidden":
                         Hidden = (bool)property.NewValue;
+                        break;
+                    case "SlideMaster":
+                        SlideMaster = (Slides.SlideMaster)property.NewValue;
+                        break;
+                    case "SlideLayout":
+                        SlideLayout = (Slides.SlideLayout)property.NewValue;
                         break;
                     default:
                         break;
