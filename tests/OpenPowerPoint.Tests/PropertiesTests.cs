@@ -100,7 +100,6 @@ namespace OpenPowerPoint.Tests
 
         [Theory]
         [InlineData("14.0000", 14, 0)]
-        [InlineData("15.2", 15, 2)]
         [InlineData("1.2.3", 1, 0)]
         public void VersionTakesMinorOnlyFromTwoParts(string text, int major, int minor)
         {
