@@ -48,7 +48,7 @@ namespace OpenPowerPoint {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to http://schemas.microsoft.com/office/powerpoint/2010/main.
+        ///   Looks up a localized string similar to {521415D9-36F7-43E2-AB2F-B90AF26B5E84}.
         /// </summary>
         internal static string pres_groups {
             get {

@@ -7,7 +7,7 @@ namespace OpenPowerPoint.Tests
         [Fact]
         public void SectionsExtensionUriComesFromTheResource()
         {
-            Assert.Equal("http://schemas.microsoft.com/office/powerpoint/2010/main", NamespaceUris.pres_groups);
+            Assert.Equal("{521415D9-36F7-43E2-AB2F-B90AF26B5E84}", NamespaceUris.pres_groups);
         }
     }
 }
