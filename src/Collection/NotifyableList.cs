@@ -7,8 +7,8 @@ using System.Collections.ObjectModel;
 namespace OpenPowerPoint.Collection
 {
     /// <summary>
-    /// Each listener sees an "add", "remove" or "clear" event before the change happens and can
-    /// cancel it by changing NewValue in the arguments.
+    /// Each listener sees an "add", "remove", "replace" or "clear" event before the change happens
+    /// and can cancel it by changing NewValue in the arguments.
     /// </summary>
     public class NotifyableList<T> : ObservableCollection<T>, INotify
         where T : INotify
@@ -87,9 +87,14 @@ namespace OpenPowerPoint.Collection
         }
         protected override void SetItem(int index, T item)
         {
-            // Replacing an item raises no event and leaves the subscription on the old item as it
-            // was.
+            NotifyableList<INotify>.SProperty property = new NotifyableList<INotify>.SProperty("replace", this[index], item);
+            OnPropertyChanged(this, property);
+            // Replace is cancelled as an insert is, by setting NewValue to null; otherwise the old
+            // item is unsubscribed and the new one subscribed in its place.
+            if (property.NewValue == null) return;
+            this[index].PropertyChanged -= OnPropertyChanged;
             base.SetItem(index, item);
+            item.PropertyChanged += OnPropertyChanged;
         }
 
         public void AddRange(IEnumerable<T> enumerable)

@@ -55,9 +55,10 @@ namespace OpenPowerPoint.Tests
         {
             var list = new NotifyableList<Item>(new[] { new Item("a") });
             var cancelled = new Item("b");
-            list.PropertyChanged += (sender, e) => e.NewValue = e.Property == "add" ? null : "keep";
+            list.PropertyChanged += (sender, e) => e.NewValue = e.Property == "add" || e.Property == "replace" ? null : "keep";
 
             list.Add(cancelled);
+            list[0] = cancelled;
             list.RemoveAt(0);
             list.Clear();
 
@@ -86,6 +87,25 @@ namespace OpenPowerPoint.Tests
             b.Raise("Name");
 
             Assert.Equal(new object[] { a, b }, forwarded);
+        }
+
+        [Fact]
+        public void ReplacingAnItemIsNoticedAndMovesTheForwarding()
+        {
+            var a = new Item("a");
+            var b = new Item("b");
+            var list = new NotifyableList<Item>(new[] { a });
+            var seen = new List<string>();
+            list.PropertyChanged += (sender, e) => seen.Add(e.Property == "replace"
+                ? "replace " + ((Item)e.OldValue).Name + " by " + ((Item)e.NewValue).Name
+                : e.Property + " from " + ((Item)sender).Name);
+
+            list[0] = b;
+            a.Raise("Name");
+            b.Raise("Name");
+
+            Assert.Equal(new[] { "replace a by b", "Name from b" }, seen);
+            Assert.Same(b, list[0]);
         }
 
         [Fact]
