@@ -126,16 +126,10 @@ namespace OpenPowerPoint.Collection
 
         public void RemoveRange(int index, int count)
         {
-            // The range is copied before removal; Remove takes the first equal item, which may sit
-            // outside the range when duplicates exist.
-            var range = GetRange(index, count).ToList();
-            foreach (var item in range)
-                this.Remove(item);
-        }
-        private IEnumerable<T> GetRange(int index, int count)
-        {
-            for (int i = index; i < index + count; i++)
-                yield return this[i];
+            // Removes by position from the end of the range, so an equal item outside the range
+            // stays and a cancelled remove does not shift the positions still to come.
+            for (int i = index + count - 1; i >= index; i--)
+                this.RemoveAt(i);
         }
     }
 }
