@@ -1,6 +1,7 @@
 using DocumentFormat.OpenXml.Drawing;
 using OpenPowerPoint.Collection;
 using OpenPowerPoint.Conversion;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Documents;
@@ -45,9 +46,9 @@ namespace OpenPowerPoint.Slides.Elements
 
             }
 
-            // TextBody is read without a null check, so a shape with no text body makes this
-            // throw.
-            var paragraphs = shape.TextBody.OfType<DocumentFormat.OpenXml.Drawing.Paragraph>().ToList();
+            // A shape with no text body gets an empty document.
+            var paragraphs = shape.TextBody == null ? new List<DocumentFormat.OpenXml.Drawing.Paragraph>()
+                : shape.TextBody.OfType<DocumentFormat.OpenXml.Drawing.Paragraph>().ToList();
             sl.Content = new FlowDocument();
             foreach (var child in paragraphs)
             {
