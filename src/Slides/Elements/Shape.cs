@@ -72,7 +72,11 @@ namespace OpenPowerPoint.Slides.Elements
                         {
                             r.TextDecorations = DrawingConverters.UnderlineToWpf(props.Underline.Value);
                         }
-                        r.Language = XmlLanguage.GetLanguage(props.Language);
+                        // A run without a lang attribute keeps the WPF default language.
+                        if (props.Language != null)
+                        {
+                            r.Language = XmlLanguage.GetLanguage(props.Language);
+                        }
 
                     }
                     r.Text = run.Text.Text;
