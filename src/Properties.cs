@@ -64,10 +64,13 @@ namespace OpenPowerPoint
                 : new TimeSpan(0, 0, 0);
             // DTD processing is prohibited and the resolver removed, so the core part cannot pull
             // in external entities.
-            XmlTextReader reader = new XmlTextReader(fileProperties.GetStream(FileMode.OpenOrCreate));
-            reader.DtdProcessing = DtdProcessing.Prohibit;
-            reader.XmlResolver = null;
-            prop.LoadXml(reader);
+            using (Stream stream = fileProperties.GetStream(FileMode.OpenOrCreate))
+            using (XmlTextReader reader = new XmlTextReader(stream))
+            {
+                reader.DtdProcessing = DtdProcessing.Prohibit;
+                reader.XmlResolver = null;
+                prop.LoadXml(reader);
+            }
             return prop;
         }
         private void LoadXml(XmlTextReader reader)
