@@ -50,14 +50,14 @@ namespace OpenPowerPoint
             // Password together with ReadOnlyRecommended.
             prop.DocumentSecurity = (ESecurity)(properties.DocumentSecurity == null ? 0 :
                 Convert.ToInt32(properties.DocumentSecurity.Text));
-            // Any value other than the exact text "false" counts as true, so "0" is read as true.
-            prop.LinksUpToDate = (properties.LinksUpToDate != null && properties.LinksUpToDate.Text != "false"); //OpenXML says "true" and "1" are valid
-            prop.SharedDocument = (properties.SharedDocument != null && properties.SharedDocument.Text != "false");
+            // xsd:boolean writes false as "false" or "0"; any other value counts as true.
+            prop.LinksUpToDate = (properties.LinksUpToDate != null && properties.LinksUpToDate.Text != "false" && properties.LinksUpToDate.Text != "0");
+            prop.SharedDocument = (properties.SharedDocument != null && properties.SharedDocument.Text != "false" && properties.SharedDocument.Text != "0");
             prop.HyperlinkBase = properties.HyperlinkBase == null ? "" : properties.HyperlinkBase.Text;
-            prop.HyperlinksChanged = (properties.HyperlinksChanged != null && properties.HyperlinksChanged.Text != "false");
+            prop.HyperlinksChanged = (properties.HyperlinksChanged != null && properties.HyperlinksChanged.Text != "false" && properties.HyperlinksChanged.Text != "0");
             prop.PresentationFormat = properties.PresentationFormat == null ? "" : properties.PresentationFormat.Text;
-            prop.ScaleCrop = (properties.ScaleCrop != null && properties.ScaleCrop.Text != "false");
-            prop.SharedDocument = (properties.SharedDocument != null && properties.SharedDocument.Text != "false");
+            prop.ScaleCrop = (properties.ScaleCrop != null && properties.ScaleCrop.Text != "false" && properties.ScaleCrop.Text != "0");
+            prop.SharedDocument = (properties.SharedDocument != null && properties.SharedDocument.Text != "false" && properties.SharedDocument.Text != "0");
             // TotalTime is read as minutes, so 90 gives one hour thirty minutes.
             prop.TimeEdited = properties.TotalTime != null ? new TimeSpan(0,
                 Convert.ToInt32(properties.TotalTime.Text), 0) 
