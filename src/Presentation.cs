@@ -153,11 +153,12 @@ namespace OpenPowerPoint
         }
 
         /// <summary>
-        /// Requires a rooted path. A plain relative path, or the empty default, throws IOException.
+        /// Saves to Filename, the path the presentation was loaded from, rooted or relative. The
+        /// empty default throws IOException.
         /// </summary>
         public void Save()
         {
-            if (Path.IsPathRooted(Filename))
+            if (!string.IsNullOrEmpty(Filename))
                 Save(Filename);
             else
                 throw new IOException("No filename specified");
