@@ -699,8 +699,8 @@ namespace OpenPowerPoint
 
         /// <summary>
         /// Keeps at least one group in the same way. For slides, a master change is reverted when
-        /// the new master is not in SlideMasters, and a layout change is reverted when the new
-        /// layout is not part of the slide's master.
+        /// the new master is not in SlideMasters, and a layout change is reverted when the slide has
+        /// no master or the new layout is not part of it.
         /// </summary>
         private void OnGroupPropertyChanged(object sender, Collection.NotifyableList<Collection.INotify>.SProperty property)
         {
@@ -731,7 +731,7 @@ namespace OpenPowerPoint
                         }
                         break;
                     case "SlideLayout":
-                        if (!((Slides.Slide)sender).SlideMaster.Layouts.Contains<object>(property.NewValue))
+                        if (((Slides.Slide)sender).SlideMaster == null || !((Slides.Slide)sender).SlideMaster.Layouts.Contains<object>(property.NewValue))
                         {
                             property.NewValue = property.OldValue;
                         }
