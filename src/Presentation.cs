@@ -69,9 +69,9 @@ namespace OpenPowerPoint
             if (presentationPart != null)
             {
                 // The count is taken once before the loop and each part is fetched by position.
-                for (int i = presentationPart.SlideMasterParts.Count(), j = 0; j < i; j++)
+                for (int count = presentationPart.SlideMasterParts.Count(), i = 0; i < count; i++)
                 {
-                    presentation.SlideMasters.Add(Slides.SlideMaster.Load(presentationPart.SlideMasterParts.ElementAt(j)));
+                    presentation.SlideMasters.Add(Slides.SlideMaster.Load(presentationPart.SlideMasterParts.ElementAt(i)));
                 }
 
                 // A missing extension list or a missing sections extension makes First throw
@@ -404,20 +404,20 @@ namespace OpenPowerPoint
 
             int i = 0;
             int posInPart = -1;
-            int tmpIndex = 0;
+            int groupStart = 0;
 
             for (i = 0; i < Groups.Count; i++)
             {
                 // The strict greater-than means an index that equals a group's end belongs to the
                 // next group.
-                if (tmpIndex + Groups[i].Slides.Count > index)
+                if (groupStart + Groups[i].Slides.Count > index)
                 {
-                    posInPart = index - tmpIndex;
+                    posInPart = index - groupStart;
                     break;
                 }
                 else
                 {
-                    tmpIndex += Groups[i].Slides.Count;
+                    groupStart += Groups[i].Slides.Count;
                 }
             }
 
@@ -446,17 +446,17 @@ namespace OpenPowerPoint
             }
 
             int i = 0;
-            int tmpIndex = 0;
+            int groupStart = 0;
 
             for (i = 0; i < Groups.Count; i++)
             {
-                if (tmpIndex + Groups[i].Slides.Count > index)
+                if (groupStart + Groups[i].Slides.Count > index)
                 {
-                    return Groups[i].Slides[index - tmpIndex];
+                    return Groups[i].Slides[index - groupStart];
                 }
                 else
                 {
-                    tmpIndex += Groups[i].Slides.Count;
+                    groupStart += Groups[i].Slides.Count;
                 }
             }
 
@@ -471,18 +471,18 @@ namespace OpenPowerPoint
             }
 
             int i = 0;
-            int tmpIndex = 0;
+            int groupStart = 0;
 
             for (i = 0; i < Groups.Count; i++)
             {
-                if (tmpIndex + Groups[i].Slides.Count > index)
+                if (groupStart + Groups[i].Slides.Count > index)
                 {
-                    Groups[i].Slides.RemoveAt((index - tmpIndex));
+                    Groups[i].Slides.RemoveAt(index - groupStart);
                     return;
                 }
                 else
                 {
-                    tmpIndex += Groups[i].Slides.Count;
+                    groupStart += Groups[i].Slides.Count;
                 }
             }
 
@@ -525,35 +525,35 @@ namespace OpenPowerPoint
             }
 
             int i = 0;
-            int tmpIndex = 0;
+            int groupStart = 0;
 
-            List<Slides.Slide> tmpSlides = new List<Slides.Slide>();
+            List<Slides.Slide> movedSlides = new List<Slides.Slide>();
 
             for (i = 0; i < Groups.Count; i++)
             {
                 // The greater-or-equal test lets the split fall exactly at a group's end, which
                 // gives an empty new group. If the index is past every slide, i ends at Count and
                 // the insert goes at Count + 1.
-                if (tmpIndex + Groups[i].Slides.Count >= index)
+                if (groupStart + Groups[i].Slides.Count >= index)
                 {
                     // The loop has no increment because RemoveAt shifts the next slide into
                     // position j.
-                    for (int j = index - tmpIndex; j < Groups[i].Slides.Count; )
+                    for (int j = index - groupStart; j < Groups[i].Slides.Count; )
                     {
-                        tmpSlides.Add(Groups[i].Slides[j]);
+                        movedSlides.Add(Groups[i].Slides[j]);
                         Groups[i].Slides.RemoveAt(j);
                     }
                     break;
                 }
                 else
                 {
-                    tmpIndex += Groups[i].Slides.Count;
+                    groupStart += Groups[i].Slides.Count;
                 }
             }
 
-            Slides.SlideGroup group = new Slides.SlideGroup(name, tmpSlides);
+            Slides.SlideGroup group = new Slides.SlideGroup(name, movedSlides);
 
-            Groups.Insert((i + 1), group);
+            Groups.Insert(i + 1, group);
 
             return group;
         }
@@ -601,14 +601,13 @@ namespace OpenPowerPoint
                 {
                     if (index > 0)
                     {
-                        System.Collections.ObjectModel.Collection<Slides.Slide> tmpSlides = new System.Collections.ObjectModel.Collection<Slides.Slide>();
-                        tmpSlides = new System.Collections.ObjectModel.Collection<Slides.Slide>(Groups[index].Slides.ToList());
+                        System.Collections.ObjectModel.Collection<Slides.Slide> movedSlides = new System.Collections.ObjectModel.Collection<Slides.Slide>(Groups[index].Slides.ToList());
                         // The slides are copied and cleared before the group is removed, so they
                         // are never held by two groups.
                         Groups[index].Slides.Clear();
                         Groups.RemoveAt(index);
 
-                        foreach (var v in tmpSlides)
+                        foreach (var v in movedSlides)
                         {
                             Groups[index - 1].Slides.Add(v);
                         }
@@ -669,8 +668,8 @@ namespace OpenPowerPoint
                 }
                 if(property.Property == "remove")
                 {
-                    var slidesToCheck = new List<Slides.SlideMaster>();
-                    slidesToCheck.Add((Slides.SlideMaster)property.OldValue);
+                    var removedMasters = new List<Slides.SlideMaster>();
+                    removedMasters.Add((Slides.SlideMaster)property.OldValue);
 
                     if (SlideMasters.Count == 1)
                     {
@@ -684,10 +683,10 @@ namespace OpenPowerPoint
                             foreach (var s in v.Slides)
                             {
                                 //Check if the master we are trying to remove is still in use
-                                if (slidesToCheck.Contains(s.SlideMaster))
+                                if (removedMasters.Contains(s.SlideMaster))
                                 {
                                     // Assumes every master has at least one layout.
-                                    s.SlideMaster = SlideMasters.First(x => !slidesToCheck.Contains(x));
+                                    s.SlideMaster = SlideMasters.First(x => !removedMasters.Contains(x));
                                     s.SlideLayout = s.SlideMaster.Layouts[0];
                                 }
                             }

@@ -68,11 +68,10 @@ namespace OpenPowerPoint
 
             foreach (var element in presentation.Presentation.SlideMasterIdList)
             {
-                
-                var slide = (DocumentFormat.OpenXml.Presentation.SlideMasterId)element;
-                if (slide.Id == id)
+                var master = (DocumentFormat.OpenXml.Presentation.SlideMasterId)element;
+                if (master.Id == id)
                 {
-                    reference = slide.RelationshipId;
+                    reference = master.RelationshipId;
                     break;
                 }
             }

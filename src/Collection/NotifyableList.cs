@@ -111,17 +111,17 @@ namespace OpenPowerPoint.Collection
                 this.Insert(index, range[i]);
         }
 
-        public void RemoveAll(Predicate<T> items)
+        public void RemoveAll(Predicate<T> match)
         {
             // Matches are copied first so that removing them does not alter the sequence being
             // enumerated.
-            var list = FindAll(items);
+            var list = FindAll(match);
             foreach (var item in list)
                 this.Remove(item);
         }
-        private IEnumerable<T> FindAll(Predicate<T> items)
+        private IEnumerable<T> FindAll(Predicate<T> match)
         {
-            return this.Where<T>(new Func<T, bool>(items)).ToList();
+            return this.Where(new Func<T, bool>(match)).ToList();
         }
 
         public void RemoveRange(int index, int count)

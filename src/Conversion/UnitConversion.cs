@@ -9,9 +9,9 @@ namespace OpenPowerPoint.Conversion
         /// One point is 12700 EMU, so 1.5 pt gives 19050; the cast truncates any fraction toward
         /// zero.
         /// </summary>
-        internal static long PtToEmu(double _dxa)
+        internal static long PtToEmu(double _pt)
         {
-            return (long)(_dxa * 12700);
+            return (long)(_pt * 12700);
         }
         internal static double EmuToPt(long _emu)
         {

@@ -48,16 +48,16 @@ namespace OpenPowerPoint.Slides
         {
             var group = new SlideGroup();
             group.Name = section.Name;
-            var children = section.SectionSlideIdList.Elements<SectionSlideIdListEntry>().Count();
-            var slideIds = new List<SlidePart>();
-            for (int i = 0; i < children; i++)
+            var count = section.SectionSlideIdList.Elements<SectionSlideIdListEntry>().Count();
+            var slideParts = new List<SlidePart>();
+            for (int i = 0; i < count; i++)
             {
                 // Enumerates the list again for each index, so the cost grows with the square of
                 // the slide count.
                 var entry = section.SectionSlideIdList.Elements<SectionSlideIdListEntry>().ElementAt(i);
-                slideIds.Add(RelationResolver.GetSlideById(entry.Id, presentation));
+                slideParts.Add(RelationResolver.GetSlideById(entry.Id, presentation));
             }
-            AddChildren(ref group, slideIds);
+            AddChildren(ref group, slideParts);
             return group;
         }
         public static SlideGroup Load(string name, IEnumerable<SlidePart> children)

@@ -58,8 +58,8 @@ namespace OpenPowerPoint.Slides
         {
             // Uses the shared save counter, so StartRelationStack must have been called earlier in
             // this save pass.
-            var slidelid = RelationResolver.GetNextRelationId();
-            _part = presentation.AddNewPart<SlideMasterPart>(slidelid);
+            var relationId = RelationResolver.GetNextRelationId();
+            _part = presentation.AddNewPart<SlideMasterPart>(relationId);
             
             _part.SlideMaster = new DOC.Presentation.SlideMaster();
             _part.SlideMaster.Preserve = this.Preserve;
