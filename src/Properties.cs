@@ -41,9 +41,9 @@ namespace OpenPowerPoint
             // exactly two parts, so "1.2.3" yields Minor 0, and a missing version yields 0.0.
             prop.Version = properties.ApplicationVersion == null ? new SVersion { Major = 0, Minor = 0 } : new SVersion
             {
-                Major = Convert.ToInt32((properties.ApplicationVersion.Text.Split('.'))[0]),
+                Major = Convert.ToInt32(properties.ApplicationVersion.Text.Split('.')[0]),
                 Minor = (properties.ApplicationVersion.Text.Split('.').GetUpperBound(0) == 1) ?
-                Convert.ToInt32((properties.ApplicationVersion.Text.Split('.'))[1]) : 0
+                Convert.ToInt32(properties.ApplicationVersion.Text.Split('.')[1]) : 0
             };
             prop.Company = properties.Company == null ? "" : properties.Company.Text;
             // The integer is cast directly to the flags enum, so combined bits like 3 mean
@@ -57,7 +57,6 @@ namespace OpenPowerPoint
             prop.HyperlinksChanged = (properties.HyperlinksChanged != null && properties.HyperlinksChanged.Text != "false" && properties.HyperlinksChanged.Text != "0");
             prop.PresentationFormat = properties.PresentationFormat == null ? "" : properties.PresentationFormat.Text;
             prop.ScaleCrop = (properties.ScaleCrop != null && properties.ScaleCrop.Text != "false" && properties.ScaleCrop.Text != "0");
-            prop.SharedDocument = (properties.SharedDocument != null && properties.SharedDocument.Text != "false" && properties.SharedDocument.Text != "0");
             // TotalTime is read as minutes, so 90 gives one hour thirty minutes.
             prop.TimeEdited = properties.TotalTime != null ? new TimeSpan(0,
                 Convert.ToInt32(properties.TotalTime.Text), 0) 

@@ -94,7 +94,7 @@ namespace OpenPowerPoint.Slides
             {
                 this.Shapes.Add(Elements.Shape.Load(child));
             }
-            this.Title = (string)commonSlideData.Name;
+            this.Title = commonSlideData.Name;
         }
     }
 }

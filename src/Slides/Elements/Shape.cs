@@ -38,11 +38,11 @@ namespace OpenPowerPoint.Slides.Elements
                 // Missing attributes count as 0 before conversion.
                 sl.Rotation = UnitConversion.EmuToDegree(shape.ShapeProperties.Transform2D.Rotation ?? 0);
                 sl.Position = new Vector(
-                    UnitConversion.EmuToPt((shape.ShapeProperties.Transform2D.Offset).X ?? 0),
-                    UnitConversion.EmuToPt((shape.ShapeProperties.Transform2D.Offset).Y ?? 0));
+                    UnitConversion.EmuToPt(shape.ShapeProperties.Transform2D.Offset.X ?? 0),
+                    UnitConversion.EmuToPt(shape.ShapeProperties.Transform2D.Offset.Y ?? 0));
                 sl.Size = new Vector(
-                    UnitConversion.EmuToPt((shape.ShapeProperties.Transform2D.Extents).Cx ?? 0),
-                    UnitConversion.EmuToPt((shape.ShapeProperties.Transform2D.Extents).Cy ?? 0));
+                    UnitConversion.EmuToPt(shape.ShapeProperties.Transform2D.Extents.Cx ?? 0),
+                    UnitConversion.EmuToPt(shape.ShapeProperties.Transform2D.Extents.Cy ?? 0));
 
             }
 
